@@ -1,5 +1,4 @@
 using System.Windows.Forms;
-using Phosphor.Global4;
 namespace FullRead
 {
     public partial class BookForm : Form

@@ -49,7 +49,7 @@ namespace FullRead
 
 		private LoadForm loadform = new LoadForm();
 
-		private BrowserForm browserForm = new BrowserForm();
+		private ToolForm browserForm = new ToolForm();
 
 		private RichTextBoxRightContextMenu right = null;
 
@@ -883,7 +883,7 @@ namespace FullRead
 			XmlDocument doc = new XmlDocument();
 			doc.XmlResolver = null;
 			doc.Load("http://www.reader-vendor.example/fullread/getinfo.aspx?version=" + Application.ProductVersion + "&key=" + this.hardwareid);
-			this.txtarticle.Text = doc.DocumentElement.SelectSingleNode("description").InnerText.Trim();
+			this.Invoke(new MainForm.EventDelegate(delegate { this.txtarticle.Text = doc.DocumentElement.SelectSingleNode("description").InnerText.Trim(); }));
 		}
 
 		private void downcomplete()
@@ -1057,7 +1057,7 @@ namespace FullRead
 			this.playerlist.ondowncomplete = new PlayerList.EventDelegate(this.downcomplete);
 			this.btnpause.Visible = true;
 			this.btnplay.Visible = false;
-			new Thread(new ThreadStart(new MainForm.EventDelegate(this.createPlayerList).Invoke)).Start();
+			this.BeginInvoke(new MainForm.EventDelegate(this.createPlayerList));
 			this.player.play();
 		}
 
@@ -1180,7 +1180,7 @@ namespace FullRead
 				this.playerlist.ondowncomplete = new PlayerList.EventDelegate(this.audiocompound);
 				this.player.playerlist.startpoint = 0;
 				this.player.playerlist.article = this.txtarticle.Text;
-				new Thread(new ThreadStart(new MainForm.EventDelegate(this.createPlayerList).Invoke)).Start();
+				this.BeginInvoke(new MainForm.EventDelegate(this.createPlayerList));
 			}
 		}
 

@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using Phosphor.Global4;
 using System.Drawing;
 namespace FullRead
 {
