@@ -68,6 +68,7 @@ namespace FullRead
             this.TopMost = true;
             this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.LoadForm_FormClosing);
             this.Load += new System.EventHandler(this.LoadForm_Load);
+            this.VisibleChanged += new System.EventHandler(this.LoadForm_VisibleChanged);
             ((System.ComponentModel.ISupportInitialize)(this.loadingico)).EndInit();
             this.ResumeLayout(false);
             this.PerformLayout();

@@ -46,6 +46,22 @@ namespace FullRead
             this.Focus();
         }
 
+        private void LoadForm_VisibleChanged(object sender, EventArgs e)
+        {
+            // Mono leaves the keyboard focus on this form once it is hidden. As on Windows, it goes
+            // back to the active control of the form below.
+            Form form = _form ?? (Application.OpenForms.Count > 0 ? Application.OpenForms[0] : null);
+            if (!this.Visible && this.Focused && form != null && form != this)
+            {
+                Control control = form;
+                while (control is ContainerControl && ((ContainerControl)control).ActiveControl != null)
+                {
+                    control = ((ContainerControl)control).ActiveControl;
+                }
+                control.Focus();
+            }
+        }
+
         private void LoadForm_FormClosing(object sender, FormClosingEventArgs e)
         {
             this.ControlBox = false;

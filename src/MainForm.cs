@@ -1194,7 +1194,7 @@ namespace FullRead
 			this.dialogExport.Filter = "文本文件(*.txt)|*.txt";
 			if (this.dialogExport.ShowDialog() == DialogResult.OK)
 			{
-				this.txtarticle.SaveFile(this.dialogExport.FileName, RichTextBoxStreamType.PlainText);
+				File.WriteAllText(this.dialogExport.FileName, this.txtarticle.Text);
 			}
 		}
 
@@ -1249,7 +1249,7 @@ namespace FullRead
 
 		private void txtarticle_LinkClicked(object sender, LinkClickedEventArgs e)
 		{
-			Process.Start(e.LinkText);
+			SystemExtend.openLink(e.LinkText);
 		}
 
 		private void menuyanse_Click(object sender, EventArgs e)

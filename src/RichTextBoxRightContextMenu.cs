@@ -63,11 +63,12 @@ namespace FullRead
         }
 
         /// <summary>
-        /// 粘贴
+        /// 粘贴剪贴板中的文本
         /// </summary>
         public void pause_Click(object sender, EventArgs e)
         {
-            textbox.Paste();
+            // Mono's rich text on the clipboard garbles Chinese characters, so the plain text is pasted.
+            textbox.Paste(DataFormats.GetFormat(DataFormats.UnicodeText));
         }
 
         public void undo_Click(object sender, EventArgs e)

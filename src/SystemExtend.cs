@@ -38,7 +38,15 @@ namespace FullRead
             {
                 url = "http://" + url;
             }
-            Process.Start(url);
+            if (Environment.OSVersion.Platform == PlatformID.Unix)
+            {
+                // Mono runs the name as a program; the desktop's opener hands it to the browser.
+                Process.Start("xdg-open", url);
+            }
+            else
+            {
+                Process.Start(url);
+            }
         }
     }
 }
