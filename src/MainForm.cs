@@ -1333,6 +1333,10 @@ namespace FullRead
 
 		private void btnshoping_Click(object sender, EventArgs e)
 		{
+			if (this.browserForm.IsDisposed)
+			{
+				this.browserForm = new ToolForm();
+			}
 			if (this.urlencode(10, false))
 			{
 				this.browserForm.setUrl("zentevio.gouwuke.com/search-" + this.selectText + ".html?oid=YOUR_OID&gsid=YOUR_GSID", "正在加载搜索结果...");
