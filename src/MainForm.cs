@@ -1081,7 +1081,7 @@ namespace FullRead
 				this.player.playerlist.length = this.player.playerlist.article.Length;
 				this.player.playerlist.article = this.formartstring(this.player.playerlist.article);
 				this.message("正在清理文本中多余的空格与空白段落...");
-				this.txtarticle.Text = ((this.player.playerlist.startpoint > 0) ? (this.txtarticle.Text.Substring(0, this.player.playerlist.startpoint) + this.player.playerlist.article + this.txtarticle.Text.Substring(this.player.playerlist.startpoint + this.player.playerlist.length)) : this.player.playerlist.article);
+				this.txtarticle.Text = ((this.player.playerlist.startpoint >= 0) ? (this.txtarticle.Text.Substring(0, this.player.playerlist.startpoint) + this.player.playerlist.article + this.txtarticle.Text.Substring(this.player.playerlist.startpoint + this.player.playerlist.length)) : this.player.playerlist.article);
 				this.dataProgressBar.Value = 0;
 				this.dataProgressBar.Visible = true;
 				this.message("正在创建播放列表...");

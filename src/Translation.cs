@@ -54,7 +54,6 @@ namespace FullRead
             this.Controls.Add(this.langlist);
             this.Controls.Add(this.btntranslate);
             this.Controls.Add(this.txtresult);
-            this.Font = new System.Drawing.Font("宋体", 9f);
             this.FormBorderStyle = FormBorderStyle.FixedSingle;
             this.MaximizeBox = false;
             this.Name = "Translation";

@@ -136,11 +136,12 @@ namespace FullRead.Tests
             {
                 form = started;
                 form.txtarticle.Text = "甲句。乙句。丙句。";
-                form.txtarticle.Select(3, 3);
+                form.txtarticle.Select(0, 3);
                 ReadToEnd("readselected_Click");
-                // The selection, then the reading statement.
+                // The selection, then the reading statement; the rest of the text stays.
                 Assert.Equal(2, rows.Count);
-                Assert.Equal("乙句。", rows[0]);
+                Assert.Equal("甲句。", rows[0]);
+                Assert.Equal("甲句。乙句。丙句。", form.txtarticle.Text);
 
                 rows.Clear();
                 stopped = false;
