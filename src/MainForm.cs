@@ -849,7 +849,7 @@ namespace FullRead
 				{
 					"正在进行升级检测，请稍候..."
 				});
-				new Thread(new ThreadStart(new MainForm.EventDelegate(this.versoinUpdate).Invoke)).Start();
+				this.BeginInvoke(new MainForm.EventDelegate(this.versoinUpdate));
 			}
 			else
 			{
