@@ -880,10 +880,16 @@ namespace FullRead
 
 		private void versoinInfo()
 		{
-			XmlDocument doc = new XmlDocument();
-			doc.XmlResolver = null;
-			doc.Load("http://www.reader-vendor.example/fullread/getinfo.aspx?version=" + Application.ProductVersion + "&key=" + this.hardwareid);
-			this.Invoke(new MainForm.EventDelegate(delegate { this.txtarticle.Text = doc.DocumentElement.SelectSingleNode("description").InnerText.Trim(); }));
+			try
+			{
+				XmlDocument doc = new XmlDocument();
+				doc.XmlResolver = null;
+				doc.Load("http://www.reader-vendor.example/fullread/getinfo.aspx?version=" + Application.ProductVersion + "&key=" + this.hardwareid);
+				this.Invoke(new MainForm.EventDelegate(delegate { this.txtarticle.Text = doc.DocumentElement.SelectSingleNode("description").InnerText.Trim(); }));
+			}
+			catch
+			{
+			}
 		}
 
 		private void downcomplete()
@@ -916,6 +922,7 @@ namespace FullRead
 			}
 			catch
 			{
+				this.Invoke(new MainForm.EventDelegate(this.getMicroSoftAppID));
 			}
 		}
 
@@ -930,7 +937,7 @@ namespace FullRead
 			try
 			{
 				FileVersionInfo fileVersionInfo = FileVersionInfo.GetVersionInfo(this.upgradefile);
-				if (int.Parse(fileVersionInfo.ProductVersion.Replace(".", "").PadRight(5, '0')) > int.Parse(Application.ProductVersion.Replace(".", "").PadRight(5, '0')))
+				if (new Version(string.Join(".", (fileVersionInfo.ProductVersion + ".0.0.0").Split('.'), 0, 4)) > new Version(string.Join(".", (Application.ProductVersion + ".0.0.0").Split('.'), 0, 4)))
 				{
 					Process.Start(this.upgradefile);
 					Application.Exit();

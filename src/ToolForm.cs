@@ -57,12 +57,12 @@ namespace FullRead
 
         private void ToolForm_Shown(object sender, EventArgs e)
         {
-            // Without an owner form, the window is centred on the working area's size. The area's
-            // offset is ignored. E.g. a 1920x1040 area and a 1000x700 window give (960,520) minus
-            // (500,350), so (460,170).
+            // Without an owner form, the window is centred on the working area. E.g. a 1920x1040
+            // area at (0,40) and a 1000x700 window give (960,560) minus (500,350), so (460,210).
             Point point = new Point(Screen.FromRectangle(this.Bounds).WorkingArea.Size);            
             point.X = point.X / 2;
             point.Y = point.Y / 2;
+            point.Offset(Screen.FromRectangle(this.Bounds).WorkingArea.Location);
             if (_form != null)
             {
                 // When an owner form was given, the window is centred over it instead.

@@ -135,6 +135,8 @@ class Handler(BaseHTTPRequestHandler):
         self.send_header("Content-Type", ctype)
         self.send_header("Content-Length", str(len(body)))
         self.send_header("Connection", "close")
+        # Mono keeps a proxy's connection open unless this header says otherwise.
+        self.send_header("Proxy-Connection", "close")
         self.end_headers()
         if self.command != "HEAD":
             self.wfile.write(body)

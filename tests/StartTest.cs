@@ -1,4 +1,8 @@
+using System;
+using System.Diagnostics;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
@@ -27,6 +31,25 @@ namespace FullRead.Tests
                 Assert.True(File.Exists(DataBaseHelper.DataBase.dbfile));
             });
             Ui.Run(form => Assert.True(File.Exists(DataBaseHelper.DataBase.dbfile)), false);
+        }
+
+        [Fact]
+        public void StartWithoutTheNetworkKeepsRunning()
+        {
+            // A proxy port that nothing listens on: every request of the program fails.
+            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "FullRead.exe");
+            ProcessStartInfo info = new ProcessStartInfo("mono", "\"" + exe + "\"") { UseShellExecute = false, RedirectStandardError = true, WorkingDirectory = Path.GetDirectoryName(exe) };
+            info.EnvironmentVariables["http_proxy"] = "http://127.0.0.1:" + port;
+            using (Process program = Process.Start(info))
+            {
+                bool ended = program.WaitForExit(10000);
+                if (!ended) program.Kill();
+                Assert.False(ended, program.StandardError.ReadToEnd());
+            }
         }
     }
 }
