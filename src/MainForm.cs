@@ -1400,7 +1400,7 @@ namespace FullRead
 
 		private void menupaste_Click(object sender, EventArgs e)
 		{
-			this.right.pause_Click(sender, e);
+			this.right.paste_Click(sender, e);
 		}
 
 		private void menuundo_Click(object sender, EventArgs e)

@@ -31,7 +31,7 @@ namespace FullRead
             selectall.Click += new EventHandler(selectAll_Click);
             cut.Click += new EventHandler(cut_Click);
             copy.Click += new EventHandler(copy_Click);
-            paste.Click += new EventHandler(pause_Click);
+            paste.Click += new EventHandler(paste_Click);
             undo.Click += new EventHandler(undo_Click);
             redo.Click += new EventHandler(redo_Click);
             menu.Items.AddRange(new ToolStripItem[] { read, readselected, readstartpiont, new ToolStripSeparator(), zidian, cidian, search, shoping, new ToolStripSeparator(), selectall, cut, copy, paste, undo, redo });
@@ -65,7 +65,7 @@ namespace FullRead
         /// <summary>
         /// 粘贴剪贴板中的文本
         /// </summary>
-        public void pause_Click(object sender, EventArgs e)
+        public void paste_Click(object sender, EventArgs e)
         {
             // Mono's rich text on the clipboard garbles Chinese characters, so the plain text is pasted.
             textbox.Paste(DataFormats.GetFormat(DataFormats.UnicodeText));
