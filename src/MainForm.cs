@@ -55,7 +55,7 @@ namespace FullRead
 
 		private int tmpstartpoint = 0;
 
-		private MainForm.MessageEventDelegate message;
+		private MessageEventDelegate message;
 
 		private List<string> notelink = new List<string>();
 
@@ -205,7 +205,7 @@ namespace FullRead
 		{
 			Control.CheckForIllegalCrossThreadCalls = false;
 			this.InitializeComponent();
-			base.Text = "Easy全文朗读" + Application.ProductVersion.Trim() + "版 -- www.reader-vendor.example 出品";
+			this.Text = "Easy全文朗读" + Application.ProductVersion.Trim() + "版 -- www.reader-vendor.example 出品";
 			this.softconfig = new SoftConfigExtend(this);
 			this.softconfig.ApplyConfig();
 		}
@@ -315,7 +315,7 @@ namespace FullRead
 			((System.ComponentModel.ISupportInitialize)this.btnsearcher).BeginInit();
 			((System.ComponentModel.ISupportInitialize)this.btncidian).BeginInit();
 			this.statebar.SuspendLayout();
-			base.SuspendLayout();
+			this.SuspendLayout();
 			this.langlist.Anchor = System.Windows.Forms.AnchorStyles.Right;
 			this.langlist.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
 			this.langlist.FormattingEnabled = true;
@@ -803,18 +803,18 @@ namespace FullRead
 			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.None;
 			this.AutoSize = true;
 			this.BackColor = System.Drawing.SystemColors.Control;
-			base.ClientSize = new System.Drawing.Size(1008, 702);
-			base.Controls.Add(this.btncancelattach);
-			base.Controls.Add(this.btnsidebar);
-			base.Controls.Add(this.statebar);
-			base.Controls.Add(this.menubar);
-			base.Controls.Add(this.SplitContainerBody);
+			this.ClientSize = new System.Drawing.Size(1008, 702);
+			this.Controls.Add(this.btncancelattach);
+			this.Controls.Add(this.btnsidebar);
+			this.Controls.Add(this.statebar);
+			this.Controls.Add(this.menubar);
+			this.Controls.Add(this.SplitContainerBody);
 			this.Font = new System.Drawing.Font("宋体", 9f, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 134);
-			base.Icon = (System.Drawing.Icon)resources.GetObject("$this.Icon");
-			base.MainMenuStrip = this.menubar;
-			base.Name = "MainForm";
-			base.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
-			base.Load += new System.EventHandler(this.MainForm_Load);
+			this.Icon = (System.Drawing.Icon)resources.GetObject("$this.Icon");
+			this.MainMenuStrip = this.menubar;
+			this.Name = "MainForm";
+			this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
+			this.Load += new System.EventHandler(this.MainForm_Load);
 			((System.ComponentModel.ISupportInitialize)this.btndictionary).EndInit();
 			this.menubar.ResumeLayout(false);
 			this.menubar.PerformLayout();
@@ -834,14 +834,14 @@ namespace FullRead
 			((System.ComponentModel.ISupportInitialize)this.btncidian).EndInit();
 			this.statebar.ResumeLayout(false);
 			this.statebar.PerformLayout();
-			base.ResumeLayout(false);
-			base.PerformLayout();
+			this.ResumeLayout(false);
+			this.PerformLayout();
 		}
 
 		private void MainForm_Load(object sender, EventArgs e)
 		{
 			this.hardwareid = SystemExtend.getHardWareID();
-			this.message = new MainForm.MessageEventDelegate(this.CustomMessageBox);
+			this.message = new MessageEventDelegate(this.CustomMessageBox);
 			this.loadform.Show();
 			if (this.menuautoupdate.Checked)
 			{
@@ -849,13 +849,13 @@ namespace FullRead
 				{
 					"正在进行升级检测，请稍候..."
 				});
-				this.BeginInvoke(new MainForm.EventDelegate(this.versoinUpdate));
+				this.BeginInvoke(new EventDelegate(this.versoinUpdate));
 			}
 			else
 			{
-				this.Invoke(new MainForm.EventDelegate(this.getMicroSoftAppID));
+				this.Invoke(new EventDelegate(this.getMicroSoftAppID));
 			}
-			new Thread(new ThreadStart(new MainForm.EventDelegate(this.versoinInfo).Invoke)).Start();
+			new Thread(new ThreadStart(new EventDelegate(this.versoinInfo).Invoke)).Start();
 			this.noteBrowser.Navigate(string.Concat(new string[]
 			{
 				"http://www.reader-vendor.example/fullread/note.aspx?version=",
@@ -885,7 +885,7 @@ namespace FullRead
 				XmlDocument doc = new XmlDocument();
 				doc.XmlResolver = null;
 				doc.Load("http://www.reader-vendor.example/fullread/getinfo.aspx?version=" + Application.ProductVersion + "&key=" + this.hardwareid);
-				this.Invoke(new MainForm.EventDelegate(delegate { this.txtarticle.Text = doc.DocumentElement.SelectSingleNode("description").InnerText.Trim(); }));
+				this.Invoke(new EventDelegate(delegate { this.txtarticle.Text = doc.DocumentElement.SelectSingleNode("description").InnerText.Trim(); }));
 			}
 			catch
 			{
@@ -922,7 +922,7 @@ namespace FullRead
 			}
 			catch
 			{
-				this.Invoke(new MainForm.EventDelegate(this.getMicroSoftAppID));
+				this.Invoke(new EventDelegate(this.getMicroSoftAppID));
 			}
 		}
 
@@ -946,7 +946,7 @@ namespace FullRead
 			catch
 			{
 			}
-			this.Invoke(new MainForm.EventDelegate(this.getMicroSoftAppID));
+			this.Invoke(new EventDelegate(this.getMicroSoftAppID));
 		}
 
 		private void getMicroSoftAppID()
@@ -1064,7 +1064,7 @@ namespace FullRead
 			this.playerlist.ondowncomplete = new PlayerList.EventDelegate(this.downcomplete);
 			this.btnpause.Visible = true;
 			this.btnplay.Visible = false;
-			this.BeginInvoke(new MainForm.EventDelegate(this.createPlayerList));
+			this.BeginInvoke(new EventDelegate(this.createPlayerList));
 			this.player.play();
 		}
 
@@ -1187,7 +1187,7 @@ namespace FullRead
 				this.playerlist.ondowncomplete = new PlayerList.EventDelegate(this.audiocompound);
 				this.player.playerlist.startpoint = 0;
 				this.player.playerlist.article = this.txtarticle.Text;
-				this.BeginInvoke(new MainForm.EventDelegate(this.createPlayerList));
+				this.BeginInvoke(new EventDelegate(this.createPlayerList));
 			}
 		}
 
