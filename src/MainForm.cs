@@ -845,24 +845,15 @@ namespace FullRead
 			this.loadform.Show();
 			if (this.menuautoupdate.Checked)
 			{
-				this.loadform.Invoke(this.message, new object[]
-				{
-					"正在进行升级检测，请稍候..."
-				});
+				this.loadform.Invoke(this.message, "正在进行升级检测，请稍候...");
 				this.BeginInvoke(new EventDelegate(this.versoinUpdate));
 			}
 			else
 			{
 				this.Invoke(new EventDelegate(this.getMicroSoftAppID));
 			}
-			new Thread(new ThreadStart(new EventDelegate(this.versoinInfo).Invoke)).Start();
-			this.noteBrowser.Navigate(string.Concat(new string[]
-			{
-				"http://www.reader-vendor.example/fullread/note.aspx?version=",
-				Application.ProductVersion.Trim(),
-				"&key=",
-				this.hardwareid
-			}));
+			new Thread(this.versoinInfo).Start();
+			this.noteBrowser.Navigate("http://www.reader-vendor.example/fullread/note.aspx?version=" + Application.ProductVersion.Trim() + "&key=" + this.hardwareid);
 			this.playerlist.ondownprogress = new PlayerList.EventDelegate(this.playerdownprogress);
 			this.playerlist.oncreateprogress = new PlayerList.EventDelegate(this.createPlayerListprogress);
 			this.playerlist.oncreatecomplete = new PlayerList.EventDelegate(this.createplayerlistcomplete);
@@ -1007,35 +998,21 @@ namespace FullRead
 
 		private void ccbreader_SelectedIndexChanged(object sender, EventArgs e)
 		{
-			string text = this.ccbreader.Text;
-			if (text != null)
+			switch (this.ccbreader.Text)
 			{
-				if (!(text == "女声1"))
-				{
-					if (!(text == "女声2"))
-					{
-						if (!(text == "女声3"))
-						{
-							if (text == "女声4")
-							{
-								this.tts = new TtsLinguatec();
-							}
-						}
-						else
-						{
-							this.tts = new TtsYouDao();
-						}
-					}
-					else
-					{
-						this.tts = new TtsGoogle();
-					}
-				}
-				else
-				{
+				case "女声1":
 					this.tts = new TtsMicrosoft();
 					this.tts.subjoin(this.appid);
-				}
+					break;
+				case "女声2":
+					this.tts = new TtsGoogle();
+					break;
+				case "女声3":
+					this.tts = new TtsYouDao();
+					break;
+				case "女声4":
+					this.tts = new TtsLinguatec();
+					break;
 			}
 			this.langlist.DataSource = this.tts.keylist;
 		}
@@ -1361,7 +1338,6 @@ namespace FullRead
 
 		private void menucontrol_DropDownOpened(object sender, EventArgs e)
 		{
-			this.menustop.Enabled = (this.menupause.Enabled = false);
 			this.menustop.Enabled = this.player.Playing;
 			this.menupause.Enabled = this.player.Playing;
 		}
@@ -1426,10 +1402,10 @@ namespace FullRead
 
 		private void noteBrowser_NewWindow(object sender, CancelEventArgs e)
 		{
-			string attribute = this.noteBrowser.Document.ActiveElement.GetAttribute("href");
-			if (!string.IsNullOrEmpty(attribute) && !this.notelink.Contains(attribute))
+			string href = this.noteBrowser.Document.ActiveElement.GetAttribute("href");
+			if (!string.IsNullOrEmpty(href) && !this.notelink.Contains(href))
 			{
-				this.notelink.Add(attribute);
+				this.notelink.Add(href);
 			}
 		}
 
