@@ -34,15 +34,14 @@ namespace FullRead.Library
                 form.menuloop.Checked = base["loopread"] == "1";
                 // Colours are stored as signed ARGB integers from ToArgb. E.g. opaque black is
                 // -16777216.
-                textbox.ForeColor = System.Drawing.Color.FromArgb(Convert.ToInt32(base["forecolor"]));
-                textbox.BackColor = System.Drawing.Color.FromArgb(Convert.ToInt32(base["backcolor"]));
+                textbox.ForeColor = Color.FromArgb(Convert.ToInt32(base["forecolor"]));
+                textbox.BackColor = Color.FromArgb(Convert.ToInt32(base["backcolor"]));
                 form.menuautoupdate.Checked = base["autoupdate"] == "1";
                 FontStyle fontStyle = FontStyle.Regular;
                 // This expects the FontStyle text form, e.g. "Bold, Italic", so entries are
                 // trimmed after the split. Unknown names are ignored. Regular is zero and adds
                 // nothing.
-                string[] stringArray = base["fontstyle"].Split(new char[] { ',' });
-                foreach (string style in stringArray)
+                foreach (string style in base["fontstyle"].Split(','))
                 {
                     switch (style.Trim())
                     {
@@ -84,9 +83,8 @@ namespace FullRead.Library
             base.keyvalue("lineheight", form.lineheight.ToString());
             base.keyvalue("sidebar", form.btnsidebar.Checked ? 1 : 0);
             base.keyvalue("autoupdate", form.menuautoupdate.Checked ? "1" : "0");
-            SoftConfig obj = new SoftConfig();
             // This updates the existing row for this myid, or inserts a new one when none exists.
-            if (obj.select().where("myid=" + base["myid"]).isexist())
+            if (new SoftConfig().select().where("myid=" + base["myid"]).isexist())
             {
                 base.remove(new string[] { "myid" });
                 this.update().where("myid=" + base["myid"]).submit();                
