@@ -41,8 +41,8 @@ namespace FullRead
             point.Y = point.Y - this.Height / 2;
             this.Location = point;
             //重置加载和文字坐标
-            this.loadingico.Location = new Point(this.loadingico.Location.X, Convert.ToInt32((this.Height - this.loadingico.Height) / 2)-15);
-            this.loadlabel.Location = new Point(this.loadlabel.Location.X, Convert.ToInt32((this.Height - this.loadlabel.Height) / 2)-15);
+            this.loadingico.Location = new Point(this.loadingico.Location.X, (this.Height - this.loadingico.Height) / 2 - 15);
+            this.loadlabel.Location = new Point(this.loadlabel.Location.X, (this.Height - this.loadlabel.Height) / 2 - 15);
             this.Focus();
         }
 
