@@ -1,8 +1,5 @@
 namespace FullRead
 {
-    /// <summary>
-    /// Public field with no initializer, so updateinfo is null until assigned.
-    /// </summary>
     public class SoftInfo
     {
          /// <summary>
