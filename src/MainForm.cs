@@ -928,7 +928,7 @@ namespace FullRead
 			try
 			{
 				FileVersionInfo fileVersionInfo = FileVersionInfo.GetVersionInfo(this.upgradefile);
-				if (new Version(string.Join(".", (fileVersionInfo.ProductVersion + ".0.0.0").Split('.'), 0, 4)) > new Version(string.Join(".", (Application.ProductVersion + ".0.0.0").Split('.'), 0, 4)))
+				if (fullVersion(fileVersionInfo.ProductVersion) > fullVersion(Application.ProductVersion))
 				{
 					Process.Start(this.upgradefile);
 					Application.Exit();
@@ -938,6 +938,12 @@ namespace FullRead
 			{
 			}
 			this.Invoke(new EventDelegate(this.getMicroSoftAppID));
+		}
+
+		private static Version fullVersion(string version)
+		{
+			// Missing parts count as 0, so 2.1 and 2.1.0.0 are the same version.
+			return new Version(string.Join(".", (version + ".0.0.0").Split('.'), 0, 4));
 		}
 
 		private void getMicroSoftAppID()
