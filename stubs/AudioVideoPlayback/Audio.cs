@@ -30,11 +30,6 @@ namespace Microsoft.DirectX.AudioVideoPlayback
 
         public int Volume { get; set; }
 
-        public bool Playing
-        {
-            get { return playing; }
-        }
-
         public double CurrentPosition
         {
             get { return playing ? position + (DateTime.Now - started).TotalSeconds : position; }
